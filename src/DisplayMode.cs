@@ -16,6 +16,8 @@ namespace WWFlyers
             }
         }
 
+        // Unity calls this at launch, so the stored choice is applied before the first scene.
+        [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]
         public static void Apply()
         {
             // Skipped in the editor and in batch mode, where changing the resolution is not
