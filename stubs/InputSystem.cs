@@ -43,8 +43,8 @@ namespace UnityEngine.InputSystem
 
     public enum Key
     {
-        Space, Enter, Tab, Escape, Backspace,
-        LeftShift, RightShift, LeftCtrl, RightCtrl, LeftAlt, RightAlt,
+        Space, Tab, Escape,
+        LeftShift, LeftCtrl,
         LeftArrow, RightArrow, UpArrow, DownArrow,
         A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
     }
@@ -88,7 +88,7 @@ namespace UnityEngine.InputSystem
 
         public Gamepad()
         {
-            foreach (var n in new[] { "buttonSouth", "buttonEast", "buttonWest", "buttonNorth", "leftShoulder", "rightShoulder", "leftTrigger", "rightTrigger", "startButton", "selectButton", "leftStickButton", "rightStickButton" })
+            foreach (var n in new[] { "buttonSouth", "buttonEast", "buttonWest", "buttonNorth", "leftShoulder", "rightShoulder", "leftTrigger", "rightTrigger", "startButton", "selectButton", "rightStickButton" })
                 Button(n);
             var dpad = Add(new InputControl(), "dpad");
             foreach (var n in new[] { "up", "down", "left", "right" })
